@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GlobalVariables
+{
+    public  static float multiplier = 10f;
+}
