@@ -33,7 +33,7 @@ public class BeginMatch : NetworkBehaviour
             }
             
         }
-        create.CallCmdCreateNewPlayer(oldPlayer, GetComponent<Spawn>().GetStartPoint().position, chooseplayer);
+        create.CmdCreateNewPlayer(oldPlayer, GetComponent<Spawn>().GetStartPoint().position, chooseplayer);
        
         
         

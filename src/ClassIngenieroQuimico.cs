@@ -347,6 +347,7 @@ public class ClassIngenieroQuimico : NetworkBehaviour, BaseClass
                     CooldownD = false;
                     PanelCdD.fillAmount = 1.0f;
                     contadorD.text = TimeD.ToString("f0");
+                    StartCoroutine(ContadorOnoffD(TimeD));
                     StartCoroutine(TimeCooldown(3, TimeD));
                     return true;
 

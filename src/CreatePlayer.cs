@@ -36,7 +36,7 @@ public class CreatePlayer : NetworkBehaviour
         }
         
         // Sent before the server destroys the old object, so clients can still resolve it.
-        CallRpcDestroyOldPlayer(_oldPlayer);
+        RpcDestroyOldPlayer(_oldPlayer);
         NewPlayer = (GameObject)Instantiate(CurrentPlayer,  _pos, Quaternion.identity);
         // Put new player object on the authority of the its owner (client that spawn it)
         NetworkServer.ReplacePlayerForConnection(_oldPlayer.GetComponent<NetworkIdentity>().connectionToClient, NewPlayer, 0);

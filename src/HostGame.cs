@@ -24,4 +24,9 @@ public class HostGame : MonoBehaviour {
     {
         roomName = name;
     }
+
+    public void CreateRoom()
+    {
+        networkManager.matchMaker.CreateMatch(roomName, roomSize, true, "", "", "", 0, 0, networkManager.OnMatchCreate);
+    }
 }

@@ -34,9 +34,9 @@ public class PlayerSetUp : NetworkBehaviour
 	public void CmdSendKillsDeadsTeamToServer(int _kills, int _deads, bool _team, GameObject _player)
 	{
 		GameObject owner = gameObject;
-		owner.GetComponent<Health>().NetworkKills = _kills;
-		owner.GetComponent<Health>().NetworkDeads = _deads;
-		owner.GetComponent<Identifier>().NetworkIdentifierTeam = _team;
+		owner.GetComponent<Health>().Kills = _kills;
+		owner.GetComponent<Health>().Deads = _deads;
+		owner.GetComponent<Identifier>().IdentifierTeam = _team;
 	}
 
 	private void Update()

@@ -37,7 +37,7 @@ public class ReSpawn : NetworkBehaviour
                     }
                 }
                 CreatePlayer serverCreate = GetComponent<CreatePlayer>();
-                serverCreate.CallCmdCreateNewPlayer(gameObject, GetComponent<Spawn>().GetOptimusPosition().position, currentPlayer);
+                serverCreate.CmdCreateNewPlayer(gameObject, GetComponent<Spawn>().GetOptimusPosition().position, currentPlayer);
             }
         }
     }
