@@ -11,19 +11,25 @@ public static class Program
 {
     public static void Main(string[] args)
     {
-        Scene scene = Scene.Build();
-        Engine.Frame();
-        scene.Host.setRoomName(args.Length > 0 ? args[0] : "Room");
-        Click("Create");
-        // Unity pasaría aquí a la escena online.
-        scene.Menu.SetActive(false);
-        Remote remote = new Remote(scene, 0);
-        Step("", remote);
+        Remote remote = Start(args.Length > 0 ? args[0] : "Room");
         string line;
         while ((line = Console.ReadLine()) != null)
             Step(line, remote);
         foreach (string shown in Screen())
             Console.WriteLine(shown);
+    }
+
+    public static Remote Start(string roomName)
+    {
+        Scene scene = Scene.Build();
+        Engine.Frame();
+        scene.Host.setRoomName(roomName);
+        Click("Create");
+        // Unity pasaría aquí a la escena online.
+        scene.Menu.SetActive(false);
+        Remote remote = new Remote(scene, 0);
+        Step("", remote);
+        return remote;
     }
 
     public static void Step(string line, Remote remote)

@@ -6,7 +6,7 @@ using UnityEngine.Networking;
 
 public class Remote
 {
-    readonly Scene scene;
+    public readonly Scene scene;
     readonly int prefabClass;
     readonly NetworkConnection connection = new NetworkConnection();
     readonly BeginMatch hostBegin;
