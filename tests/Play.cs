@@ -7,7 +7,7 @@ using Xunit;
 // Juega la escena del ejemplo: una sala alojada con el cliente remoto, o una partida ya empezada.
 public class Play
 {
-    public Remote Remote;
+    public Remote Remote, Ally;
     public Scene Scene { get { return Remote.scene; } }
     public Health Local { get { return Object.FindObjectsOfType<Health>().First(h => h.isLocalPlayer); } }
     public GameObject Enemy { get { return Remote.Player; } }
@@ -25,12 +25,21 @@ public class Play
         return new Play { Remote = Program.Start("Sala") };
     }
 
-    public static Play Match(string hostClass)
+    // Con aliado, un segundo cliente remoto (Quimico) entra en el equipo del anfitrión.
+    public static Play Match(string hostClass, bool ally = false)
     {
         Play play = Hosted();
+        if (ally)
+        {
+            play.Ally = new Remote(play.Scene, 1);
+            play.Step("");
+            play.Ally.Tick();
+        }
         play.Step("click " + hostClass);
         play.Step("click Ready");
         play.Step("11");
+        if (ally)
+            play.Ally.Tick();
         return play;
     }
 
