@@ -25,8 +25,6 @@ public static class Program
         Engine.Frame();
         scene.Host.setRoomName(roomName);
         Click("Create");
-        // Unity pasaría aquí a la escena online.
-        scene.Menu.SetActive(false);
         Remote remote = new Remote(scene, 0);
         Step("", remote);
         return remote;

@@ -9,7 +9,7 @@ public class Scene
 {
     public NetworkManager Manager;
     public HostGame Host;
-    public GameObject Menu, LobbyPlayer, Electronico, Quimico, Mid;
+    public GameObject LobbyPlayer, Electronico, Quimico, Mid;
     public Transform[] Platforms = new Transform[9];
 
     public static Scene Build()
@@ -51,18 +51,18 @@ public class Scene
 
     void BuildMenu()
     {
-        Menu = Obj("Menu");
-        Host = Obj("HostGame", Menu).AddComponent<HostGame>();
-        Clicks(Obj("Create", Menu), Host.CreateRoom);
-        JoinGame join = Obj("JoinGame", Menu).AddComponent<JoinGame>();
+        GameObject menu = Obj("Menu");
+        Host = Obj("HostGame", menu).AddComponent<HostGame>();
+        Clicks(Obj("Create", menu), Host.CreateRoom);
+        JoinGame join = Obj("JoinGame", menu).AddComponent<JoinGame>();
         GameObject item = Prefab("RoomListItem", "Untagged");
         RoomListItem roomListItem = item.AddComponent<RoomListItem>();
         Inspector(roomListItem, "roomNameText", Label(item, "RoomName", ""));
         Clicks(Obj("Join", item), roomListItem.JoinRoom);
         Inspector(join, "roomListItemPrefab", item);
-        Inspector(join, "roomListParent", Obj("RoomList", Menu).transform);
-        Clicks(Obj("Refresh", Menu), join.RefreshRoomList);
-        Obj("Spinner", Menu).AddComponent<Spinner>().RotationPerSecond = new Vector3(0, 0, -90);
+        Inspector(join, "roomListParent", Obj("RoomList", menu).transform);
+        Clicks(Obj("Refresh", menu), join.RefreshRoomList);
+        Obj("Spinner", menu).AddComponent<Spinner>().RotationPerSecond = new Vector3(0, 0, -90);
     }
 
     void BuildLobby()
