@@ -5,8 +5,8 @@ using UnityEngine.Networking.Types;
 
 namespace UnityEngine.Networking.Types
 {
-    public enum NetworkID : ulong { Invalid = ulong.MaxValue }
-    public enum NodeID : ushort { Invalid = 0 }
+    public enum NetworkID : ulong { }
+    public enum NodeID : ushort { }
 }
 
 namespace UnityEngine.Networking.Match

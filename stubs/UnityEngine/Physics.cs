@@ -81,7 +81,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
-        public Collider collider { get; internal set; }
     }
 
     public struct RaycastHit
@@ -127,7 +126,7 @@ namespace UnityEngine
 
         static void SendCollision(Collider self, Collider other)
         {
-            Collision collision = new Collision { gameObject = other.gameObject, collider = other };
+            Collision collision = new Collision { gameObject = other.gameObject };
             foreach (Behaviour b in self.gameObject.components.OfType<Behaviour>().ToArray())
                 if (b.enabled) Engine.Send(b, "OnCollisionEnter", collision);
         }
