@@ -86,6 +86,8 @@ public class MatchTests
     public void TheDeadLocalPlayerWaitsAsTheMidPlayerAndRespawnsAtACorner()
     {
         Play play = Play.Match(Quimico);
+        play.Enemy.GetComponent<Health>().TakeDamage(100, play.Local.gameObject);
+        play.Step("");
         play.Local.TakeDamage(100, play.Enemy);
         play.Step("");
         play.Step("");
@@ -98,6 +100,7 @@ public class MatchTests
         Assert.Equal(1, RegisterPlayers.serverTableContent.Single(d => d.Islocalplayer).Deads);
         play.Step("4.1");
         Assert.NotNull(play.Local.GetComponent<ShootFlask>());
+        Assert.Equal(new[] { 1, 1 }, new[] { play.Local.Kills, play.Local.Deads });
         Assert.Contains(play.Local.transform.position, new[] { 0, 2, 6, 8 }.Select(i => play.Scene.Platforms[i].position));
     }
 
