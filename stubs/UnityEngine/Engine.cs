@@ -55,11 +55,13 @@ namespace UnityEngine
                 if (d.Value <= Time.time + 1e-4f) { pendingDestroys.Remove(d); DestroyNow(d.Key); }
         }
 
-        static List<Behaviour> Live()
+        // Los componentes T de los objetos activos de la escena.
+        internal static List<T> InScene<T>()
         {
-            return objects.Where(g => g.InScene && g.activeInHierarchy).SelectMany(g => g.components).OfType<Behaviour>()
-                .Where(b => b.enabled && awoken.Contains(b)).ToList();
+            return objects.Where(g => g.InScene && g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
         }
+
+        static List<Behaviour> Live() { return InScene<Behaviour>().Where(b => b.enabled && awoken.Contains(b)).ToList(); }
 
         internal static void Send(Component target, string message, params object[] args)
         {

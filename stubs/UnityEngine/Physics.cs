@@ -95,22 +95,17 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         internal static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static List<T> Live<T>() where T : Component
-        {
-            return Engine.objects.Where(g => g.InScene && g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
-        }
-
         internal static void Step()
         {
             float dt = Time.deltaTime;
-            List<Rigidbody> bodies = Live<Rigidbody>();
+            List<Rigidbody> bodies = Engine.InScene<Rigidbody>();
             foreach (Rigidbody body in bodies)
             {
                 body.velocity += ((body.useGravity ? gravity : Vector3.zero) + body.acceleration) * dt;
                 body.acceleration = Vector3.zero;
                 body.transform.position += body.velocity * dt;
             }
-            List<Collider> colliders = Live<Collider>();
+            List<Collider> colliders = Engine.InScene<Collider>();
             foreach (Collider a in bodies.Select(b => b.GetComponent<Collider>()).Where(c => c != null))
                 foreach (Collider b in colliders.Where(c => c.transform.root != a.transform.root))
                 {
@@ -144,7 +139,7 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             Vector3 dir = direction.normalized;
-            foreach (Collider c in Live<Collider>())
+            foreach (Collider c in Engine.InScene<Collider>())
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 float t = c.Ray(origin, dir);
