@@ -233,7 +233,6 @@ public class Spawn : MonoBehaviour {
 			}
 
             
-            Debug.Log(enemigos_red[0]);
             Debug.Log(_objetDetection);
             for (int i = 0; i < enemigos_red.Length; i++) {
 				if (enemigos_red [i]!= null && Vector3.Distance (enemigos_red [i].transform.position,_objetDetection.transform.position)<RadiusDetection) {
