@@ -1,7 +1,9 @@
 // The start: builds the scene, hosts the room named on the command line, lets one remote client join,
 // then reads a step a line from standard input and at the end prints what the screen shows.
-// A step: keys or buttons held (KeyCode names, Fire1, Fire2) or "click NAME", then seconds (one frame without).
+// A step: keys or buttons held (KeyCode names, Fire1, Fire2), "click NAME", "join CLASS" (another client
+// joins) or "enemy KEY" (the first remote client's Fire1 or Q), then seconds (one frame without).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -9,12 +11,14 @@ using UnityEngine.UI;
 
 public static class Program
 {
+    public static readonly List<Remote> Remotes = new List<Remote>();
+
     public static void Main(string[] args)
     {
-        Remote remote = Start(args.Length > 0 ? args[0] : "Room");
+        Start(args.Length > 0 ? args[0] : "Room");
         string line;
         while ((line = Console.ReadLine()) != null)
-            Step(line, remote);
+            Step(line);
         foreach (string shown in Screen())
             Console.WriteLine(shown);
     }
@@ -25,29 +29,35 @@ public static class Program
         Engine.Frame();
         scene.Host.setRoomName(roomName);
         Click("Create");
-        Remote remote = new Remote(scene, 0);
-        Step("", remote);
-        return remote;
+        Remotes.Clear();
+        Remotes.Add(new Remote(scene, 0));
+        Step("");
+        return Remotes[0];
     }
 
-    public static void Step(string line, Remote remote)
+    public static void Step(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string command = words.Length > 1 && new[] { "click", "join", "enemy" }.Contains(words[0]) ? words[0] : "";
+        if (command == "click")
+            Click(words[1]);
+        else if (command == "join")
+            Remotes.Add(new Remote(Remotes[0].scene, int.Parse(words[1])));
+        else if (command == "enemy")
+            Remotes[0].Press(words[1]);
+        if (command != "")
+            words = words.Skip(2).ToArray();
         float seconds = 0;
         if (words.Length > 0 && float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
             words = words.Take(words.Length - 1).ToArray();
-        if (words.Length > 1 && words[0] == "click")
-        {
-            Click(words[1]);
-            words = new string[0];
-        }
         // Se sueltan las teclas de la línea anterior, así cada línea es una pulsación nueva.
         if (words.Length > 0)
             Engine.Frame();
         for (int frame = 0; frame < Math.Max(1, (int)Math.Round(seconds * 60)); frame++)
         {
             Engine.Frame(words);
-            remote.Tick();
+            foreach (Remote remote in Remotes)
+                remote.Tick();
         }
     }
 

@@ -253,7 +253,7 @@ public class Scene
         ragdoll.AddComponent<DesactivateAnimator>();
         p.AddComponent<ReSpawn>();
         Creates(p.AddComponent<CreatePlayer>(), s);
-        p.AddComponent<Spawn>();
+        p.AddComponent<Spawn>().RadiusDetection = 8;
     }
 
     static GameObject Burst()

@@ -63,7 +63,7 @@ public class Shoot : NetworkBehaviour
     }
 
     [Command]
-    void CmdBulletServer()
+    public void CmdBulletServer()
     {
         // La capa 11 (paredes) bloquea el rayo.
         int _mask = ((1 << 11));

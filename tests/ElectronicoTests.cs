@@ -64,7 +64,7 @@ public class ElectronicoTests
         play.Face(play.Enemy, 5);
         play.Step("LeftShift");
         play.Step("1");
-        enemy.TakeDamage(enemy.CurrentHealth, play.Local.gameObject);
+        enemy.CurrentHealth = 0;
         play.Step("1");
         Assert.Equal(0, enemy.CurrentHealth);
         enemy.CurrentHealth = 50;

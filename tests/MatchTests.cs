@@ -91,7 +91,7 @@ public class MatchTests
         play.Local.TakeDamage(100, play.Enemy);
         play.Step("");
         play.Step("");
-        ActiveCameraPlayerMid mid = Object.FindObjectsOfType<ActiveCameraPlayerMid>().Single();
+        ActiveCameraPlayerMid mid = Object.FindObjectsOfType<ActiveCameraPlayerMid>().Single(m => m.isLocalPlayer);
         Assert.True(mid.isLocalPlayer);
         Assert.True(mid.Camera.activeSelf);
         Quaternion before = mid.transform.rotation;

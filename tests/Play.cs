@@ -31,19 +31,16 @@ public class Play
         Play play = Hosted();
         if (ally)
         {
-            play.Ally = new Remote(play.Scene, 1);
-            play.Step("");
-            play.Ally.Tick();
+            play.Step("join 1");
+            play.Ally = Program.Remotes[1];
         }
         play.Step("click " + hostClass);
         play.Step("click Ready");
         play.Step("11");
-        if (ally)
-            play.Ally.Tick();
         return play;
     }
 
-    public void Step(string line) { Program.Step(line, Remote); }
+    public void Step(string line) { Program.Step(line); }
 
     public static T Find<T>(string name) where T : Object { return Object.FindObjectsOfType<T>().FirstOrDefault(c => c.name == name); }
 
