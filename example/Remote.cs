@@ -63,8 +63,9 @@ public class Remote
     void Enter(GameObject old, Vector3 position)
     {
         old.GetComponent<CreatePlayer>().CmdCreateNewPlayer(old, position, prefabClass);
-        Player = Owned<PlayerSetUp>().gameObject;
-        Player.GetComponent<PlayerSetUp>().CmdSendKillsDeadsTeamToServer(Entry.Kills, Entry.Deads, Entry.IdentifierTeam, Player);
+        PlayerSetUp setUp = Owned<PlayerSetUp>();
+        Player = setUp.gameObject;
+        setUp.CmdSendKillsDeadsTeamToServer(Entry.Kills, Entry.Deads, Entry.IdentifierTeam, Player);
     }
 
     void InMatch()
@@ -78,11 +79,10 @@ public class Remote
                 health.CmdUpdateDictionaryServerTable(index, false, health.Deads);
             return;
         }
-        ActiveCameraPlayerMid current = Owned<ActiveCameraPlayerMid>();
-        if (current == null) return;
-        if (current != mid)
+        if (mid == null)
         {
-            mid = current;
+            mid = Owned<ActiveCameraPlayerMid>();
+            if (mid == null) return;
             respawnAt = Time.time + 5;
             mid.CmdRefreshTeam(Entry.IdentifierTeam);
         }
