@@ -176,11 +176,11 @@ public class ClassIngenieroQuimico : NetworkBehaviour, BaseClass
                 // Dot product over magnitudes gives the cosine; Acos returns radians and dividing
                 // by PI/180 yields degrees, e.g. a camera pitched 20 degrees up gives angleFlex
                 // 20.
-                angleFlex = (Mathf.Acos(((vec1.x * vec2.x) + (vec1.y * vec2.y) + (vec1.z * vec2.z)) / (vec1.magnitude * vec2.magnitude))) / (Mathf.PI / 180);
+                angleFlex = (Mathf.Acos(Mathf.Min(((vec1.x * vec2.x) + (vec1.y * vec2.y) + (vec1.z * vec2.z)) / (vec1.magnitude * vec2.magnitude), 1f))) / (Mathf.PI / 180);
             }
             else
             {
-                angleFlex = -((Mathf.Acos(((vec1.x * vec2.x) + (vec1.y * vec2.y) + (vec1.z * vec2.z)) / (vec1.magnitude * vec2.magnitude))) / (Mathf.PI / 180));
+                angleFlex = -((Mathf.Acos(Mathf.Min(((vec1.x * vec2.x) + (vec1.y * vec2.y) + (vec1.z * vec2.z)) / (vec1.magnitude * vec2.magnitude), 1f))) / (Mathf.PI / 180));
             }
             // The launch vector in camera space has Y = sin and Z = cos of Angle + angleFlex,
             // times SpeedFlask; with 30 + 20 degrees and speed 15 that is about (0, 11.5, 9.6)
@@ -249,11 +249,10 @@ public class ClassIngenieroQuimico : NetworkBehaviour, BaseClass
     //El tiempo que durarán los frascos
     public IEnumerator TimeFlasks(float _time)
     {
+        FlaskInterface drunkFlask = threeFlask[CurrentFlask];
         yield return new WaitForSeconds(_time);
-        // Reads CurrentFlask at expiry, so switching with D during the effect deactivates the new
-        // flask, not the one that was drunk.
-        threeFlask[CurrentFlask].active(false);
-        threeFlask[CurrentFlask].changeFlask();
+        drunkFlask.active(false);
+        drunkFlask.changeFlask();
 
         activeE = true;
         ImagenE.color = Color.white;

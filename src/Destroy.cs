@@ -13,8 +13,8 @@ public class Destroy : NetworkBehaviour
         if (isServer)
         {
             StartCoroutine(DestroStart(DestroyAfterTime));
-            GetComponent<AudioSource>().PlayOneShot(Explosion);
         }
+        GetComponent<AudioSource>().PlayOneShot(Explosion);
     }    
 
     // Update is called once per frame

@@ -31,7 +31,7 @@ using UnityEngine.Networking;
         {
             if (isLocalPlayer && iterative)
             {
-                float quantityHealing = (percentageHealing * 100) / (100 * TimeDurationActive * 60);
+                float quantityHealing = (percentageHealing * 100) / (100 * TimeDurationActive) * Time.deltaTime;
                 CmdactiveIterative(gameObject, quantityHealing);
                 Debug.Log("ActiveA");
             }
@@ -56,7 +56,7 @@ using UnityEngine.Networking;
         private void CmdactiveIterative(GameObject _player, float _quantityHealing)
         {
 
-            float quantityHealing = (percentageHealing * 100) / (100 * TimeDurationActive * 60);
+            float quantityHealing = (percentageHealing * 100) / (100 * TimeDurationActive) * Time.deltaTime;
             gameObject.GetComponent<Health>().HealLife(quantityHealing);
 
 
@@ -65,7 +65,9 @@ using UnityEngine.Networking;
         private void Cmdpasive(GameObject _player, float _quantityHealing)
         {
 
-            gameObject.GetComponent<Health>().HealLife(Mathf.Max(0f, _quantityHealing));
+            float quantityHealing = ((gameObject.GetComponent<ShootFlask>().DamageAcumulate - damageAcumulate) * percentageStealHeal) / 100;
+            damageAcumulate = gameObject.GetComponent<ShootFlask>().DamageAcumulate;
+            gameObject.GetComponent<Health>().HealLife(Mathf.Max(0f, quantityHealing));
 
         }
         public void changeFlask()

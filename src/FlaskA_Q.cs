@@ -21,7 +21,7 @@ using System.Collections;
 
         private void Effect()
         {
-            float quantityHealing = (percentageHealing * 100) / (100 * timeDuration * 60);
+            float quantityHealing = (percentageHealing * 100) / (100 * timeDuration) * Time.deltaTime;
             GetComponent<Health>().HealLife(quantityHealing);
         }
 

@@ -90,6 +90,7 @@ public class Health : NetworkBehaviour {
 
     public void UpdateHealth(float _health) //Actualiza la barra de vida
     {
+        CurrentHealth = _health;
         PrivateToolHealth.sizeDelta = new Vector2(_health * 2, PrivateToolHealth.sizeDelta.y);
         PublicToolHealth.sizeDelta = new Vector2(_health * 2, PublicToolHealth.sizeDelta.y);
 
@@ -125,6 +126,7 @@ public class Health : NetworkBehaviour {
 
     public void UpdateKills(int _kills) //Actualize los kills de el local player en los objetos locales
     {
+        Kills = _kills;
         if (isLocalPlayer)
         {            
             for (int i = 0; i < RegisterPlayers.serverTableContent.Count; i++)
@@ -139,6 +141,7 @@ public class Health : NetworkBehaviour {
     }
     public void UpdateDeads(int _deads) //Actualize los deads de el local player en los objetos locales
     {
+        Deads = _deads;
         if (isLocalPlayer)
         {
 

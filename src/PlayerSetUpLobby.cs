@@ -96,9 +96,9 @@ public class PlayerSetUpLobby : NetworkBehaviour
                 //Comprobar que el player que acabamos de recibir es el jugador local del cliente encontrado y añadirlo a la tabla si es el caso.
 				if (playerLocal.GetComponent<NetworkIdentity>().netId.ToString() == _idPlayer)
 				{ 
-					RegisterPlayers.serverTableContent.Add(new DictionaryServerTable(false, true,_team,_name,0,0,_idPlayer,gameObject, _playerPrefab));
+					RegisterPlayers.serverTableContent.Add(new DictionaryServerTable(false, true,_team,_name,0,0,_idPlayer,_player, _playerPrefab));
 				}else{
-					RegisterPlayers.serverTableContent.Add(new DictionaryServerTable(false, false,_team,_name,0,0,_idPlayer,gameObject, _playerPrefab));
+					RegisterPlayers.serverTableContent.Add(new DictionaryServerTable(false, false,_team,_name,0,0,_idPlayer,_player, _playerPrefab));
 				}
 			}
 

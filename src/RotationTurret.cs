@@ -97,9 +97,13 @@ public class RotationTurret : NetworkBehaviour {
     {
         yield return new WaitForSeconds(_time);
 
-        // This ClientRpc can only be sent from the server, so the rotation reaches other clients
-        // only when this runs on a server instance.
-        RpcRotateTurretInServer(RotatePivot.transform.rotation);
+        CmdRotateTurretInServer(RotatePivot.transform.rotation);
+    }
+
+    [Command]
+    void CmdRotateTurretInServer(Quaternion _torRotate)
+    {
+        RpcRotateTurretInServer(_torRotate);
     }
 
     

@@ -56,11 +56,11 @@ using UnityEngine.SceneManagement;
             Vector3 forwardPlayer = (HolderPlayerL - HolderPlayer);
             if ((forwardPlayer).y >= 0)
             {
-                angle = (Mathf.Acos((((HolderPlayerL.x * HolderPlayer.x) + (HolderPlayerL.y * HolderPlayer.y) + (HolderPlayerL.z * HolderPlayer.z)) / (HolderPlayerL.magnitude * HolderPlayer.magnitude)))) / (Mathf.PI / 180);
+                angle = (Mathf.Acos(Mathf.Min((((HolderPlayerL.x * HolderPlayer.x) + (HolderPlayerL.y * HolderPlayer.y) + (HolderPlayerL.z * HolderPlayer.z)) / (HolderPlayerL.magnitude * HolderPlayer.magnitude)), 1f))) / (Mathf.PI / 180);
             }
             else
             {
-                angle = (-Mathf.Acos((((HolderPlayerL.x * HolderPlayer.x) + (HolderPlayerL.y * HolderPlayer.y) + (HolderPlayerL.z * HolderPlayer.z)) / (HolderPlayerL.magnitude * HolderPlayer.magnitude)))) / (Mathf.PI / 180);
+                angle = (-Mathf.Acos(Mathf.Min((((HolderPlayerL.x * HolderPlayer.x) + (HolderPlayerL.y * HolderPlayer.y) + (HolderPlayerL.z * HolderPlayer.z)) / (HolderPlayerL.magnitude * HolderPlayer.magnitude)), 1f))) / (Mathf.PI / 180);
             }
           
             if (binarySpawnFlask)

@@ -96,12 +96,10 @@ public class TableResults : NetworkBehaviour {
 				PlayersTrueCount = 0;
 				PlayersFalseCount = 0;
 			} else {
-				// Hiding assumes each team holds half the entries; with 5 entries only rows 0 and
-				// 1 of each team are hidden.
-				for(int i=0;i<RegisterPlayers.serverTableContent.Count/2;i++){
+				for(int i=0;i<PlayersTrue.Length;i++){
 					PlayersTrue [i].SetActive(false);
 				}
-				for(int i=0;i<RegisterPlayers.serverTableContent.Count/2;i++){
+				for(int i=0;i<PlayersFalse.Length;i++){
 					PlayersFalse [i].SetActive(false);
 				}
 				TableResult.SetActive (false);

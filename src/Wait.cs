@@ -82,6 +82,7 @@ public class Wait : NetworkBehaviour
         else
         {
             number = 10;
+            StopAllCoroutines();
             couroutineStarted = false;
         }
     }

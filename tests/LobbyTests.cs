@@ -25,9 +25,10 @@ public class LobbyTests
         PlayerSetUpLobby lobby = MenuTests.JoinAsClient().GetComponent<PlayerSetUpLobby>();
         string own = lobby.GetComponent<NetworkIdentity>().netId.ToString();
         lobby.RpcSendToOthersClientsDictionary(false, "User1", "100", null, 0);
-        lobby.RpcSendToOthersClientsDictionary(true, "User2", own, null, 1);
-        lobby.RpcSendToOthersClientsDictionary(true, "User2", own, null, 1);
+        lobby.RpcSendToOthersClientsDictionary(true, "User2", own, lobby.gameObject, 1);
+        lobby.RpcSendToOthersClientsDictionary(true, "User2", own, lobby.gameObject, 1);
         Assert.Equal(new[] { "User1", "User2" }, RegisterPlayers.serverTableContent.Select(d => d.Name));
+        Assert.Equal(new[] { null, lobby.gameObject }, RegisterPlayers.serverTableContent.Select(d => d.Player));
         Assert.Equal(new[] { false, true }, RegisterPlayers.serverTableContent.Select(d => d.Islocalplayer));
         Assert.Equal(1, LocalEntry.PrefabClass);
     }
@@ -88,6 +89,9 @@ public class LobbyTests
         Play play = Play.Hosted();
         play.Step("click ClassIngenieroQuimico");
         play.Step("click Ready");
+        play.Step("3");
+        Assert.Equal("8", Play.Find<Text>("Count").text);
+        play.Step("join 1");
         play.Step("3");
         Assert.Equal("8", Play.Find<Text>("Count").text);
         play.Step("8");

@@ -122,10 +122,11 @@ public class MatchTests
     [Fact]
     public void HoldingTabShowsTheScoreboard()
     {
-        Play play = Play.Match(Quimico);
+        Play play = Play.Match(Quimico, true);
         play.Enemy.GetComponent<Health>().TakeDamage(100, play.Local.gameObject);
         play.Step("Tab 0.1");
         Assert.Equal("User1", Play.Find<Text>("PlayerFalse1").text);
+        Assert.Equal("User3", Play.Find<Text>("PlayerFalse2").text);
         Assert.Equal(Color.green, Play.Find<Text>("PlayerFalse1").color);
         Assert.Equal("User2", Play.Find<Text>("PlayerTrue1").text);
         Assert.Equal("1", Play.Find<Text>("KillsFalse1").text);
@@ -133,6 +134,7 @@ public class MatchTests
         Assert.Equal("0", Play.Find<Text>("KillsTeamTrue").text);
         play.Step("");
         Assert.Null(Play.Find<Text>("PlayerFalse1"));
+        Assert.False(play.Local.GetComponent<TableResults>().PlayersFalse[1].activeSelf);
     }
 
     [Fact]

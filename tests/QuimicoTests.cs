@@ -112,6 +112,13 @@ public class QuimicoTests
         Assert.False(kit.CooldownE);
         play.Step("6");
         Assert.True(kit.CooldownE);
+        play.Local.TakeDamage(50, play.Enemy);
+        play.Step("E");
+        play.Step("Fire2");
+        play.Step("3.1");
+        float drunk = play.Local.CurrentHealth;
+        play.Step("1");
+        Assert.Equal(drunk, play.Local.CurrentHealth);
     }
 
     [Fact]
