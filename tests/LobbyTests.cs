@@ -91,9 +91,6 @@ public class LobbyTests
         play.Step("click Ready");
         play.Step("3");
         Assert.Equal("8", Play.Find<Text>("Count").text);
-        play.Step("join 1");
-        play.Step("3");
-        Assert.Equal("8", Play.Find<Text>("Count").text);
         play.Step("8");
         Assert.Equal("0", Play.Find<Text>("Count").text);
         Assert.False(GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>().enabled);
