@@ -235,7 +235,7 @@ public class ClassIngenieroQuimico : NetworkBehaviour, BaseClass
     void CmdFlaskServer(Vector3 _velocityIncremental, int _currentFlask)
     {
         GameObject Fraco;
-        Fraco = Instantiate(Flask, SpawnFlask.transform.position, Quaternion.identity) as GameObject;
+        Fraco = Instantiate(Flask, SpawnFlask.transform.position, Quaternion.identity);
         Fraco.GetComponent<Flask_Q>().player = gameObject;
         Fraco.GetComponent<Flask_Q>().EnemyLayer = gameObject.GetComponent<Identifier>().EnemyLayer();
         Fraco.GetComponent<Flask_Q>().FriendlyLayer = gameObject.GetComponent<Identifier>().FriendlyLayer();

@@ -37,7 +37,7 @@ public class CreatePlayer : NetworkBehaviour
         
         // Sent before the server destroys the old object, so clients can still resolve it.
         RpcDestroyOldPlayer(_oldPlayer);
-        NewPlayer = (GameObject)Instantiate(CurrentPlayer,  _pos, Quaternion.identity);
+        NewPlayer = Instantiate(CurrentPlayer,  _pos, Quaternion.identity);
         // Put new player object on the authority of the its owner (client that spawn it)
         NetworkServer.ReplacePlayerForConnection(_oldPlayer.GetComponent<NetworkIdentity>().connectionToClient, NewPlayer, 0);
         // Destroyed only after its connection has been read and handed to the new object.

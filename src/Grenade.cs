@@ -44,8 +44,8 @@ public class Grenade : NetworkBehaviour
             {
 
                 // Damage is a share of current health, not max health, so repeated hits shrink: 25
-                // percent of 80 removes 20. The float casts avoid integer division.
-                target.TakeDamage((float)DamagePercentage * (float)target.CurrentHealth / 100.0f, player);
+                // percent of 80 removes 20.
+                target.TakeDamage(DamagePercentage * target.CurrentHealth / 100.0f, player);
 
                 collision.gameObject.GetComponent<State>().Stun(true, TimeStunQ);
 

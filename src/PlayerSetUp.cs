@@ -17,7 +17,7 @@ public class PlayerSetUp : NetworkBehaviour
 		RegisterPlayers.RegisterPlayer(_id, gameObject);
 		if (isLocalPlayer)
 		{
-			playerUIinstance = (GameObject) Instantiate(playerUIprefab);
+			playerUIinstance = Instantiate(playerUIprefab);
 			playerUIinstance.name = playerUIprefab.name;
 			foreach(DictionaryServerTable d in RegisterPlayers.serverTableContent)
 			{
@@ -33,10 +33,9 @@ public class PlayerSetUp : NetworkBehaviour
 	[Command]
 	public void CmdSendKillsDeadsTeamToServer(int _kills, int _deads, bool _team, GameObject _player)
 	{
-		GameObject owner = gameObject;
-		owner.GetComponent<Health>().Kills = _kills;
-		owner.GetComponent<Health>().Deads = _deads;
-		owner.GetComponent<Identifier>().IdentifierTeam = _team;
+		gameObject.GetComponent<Health>().Kills = _kills;
+		gameObject.GetComponent<Health>().Deads = _deads;
+		gameObject.GetComponent<Identifier>().IdentifierTeam = _team;
 	}
 
 	private void Update()

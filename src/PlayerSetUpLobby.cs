@@ -54,7 +54,7 @@ public class PlayerSetUpLobby : NetworkBehaviour
 					Debug.Log(d.Name + d.Islocalplayer);
 				}
 
-				readyUI = (GameObject)Instantiate (readyUIPrefab);
+				readyUI = Instantiate (readyUIPrefab);
 				read = GameObject.FindGameObjectWithTag ("Ready").GetComponent<Ready>();
 			}
 	}

@@ -66,7 +66,7 @@ using UnityEngine.SceneManagement;
             if (binarySpawnFlask)
             {
                 anim.SetInteger("Matraz", 1);
-                CmdFlaskServer(Bullet.name.ToString(), angle, 1, objectWeapons.Cam.transform.TransformDirection(new Vector3(0, (Mathf.Sin((Angle + angle) * (Mathf.PI / 180))) * speedBullet, (Mathf.Cos((Angle + angle) * (Mathf.PI / 180))) * speedBullet)));
+                CmdFlaskServer(Bullet.name, angle, 1, objectWeapons.Cam.transform.TransformDirection(new Vector3(0, (Mathf.Sin((Angle + angle) * (Mathf.PI / 180))) * speedBullet, (Mathf.Cos((Angle + angle) * (Mathf.PI / 180))) * speedBullet)));
                 binarySpawnFlask = !binarySpawnFlask;
                 changeFlask();
 
@@ -76,7 +76,7 @@ using UnityEngine.SceneManagement;
             else
             {
                 anim.SetInteger("Matraz", 0);
-                CmdFlaskServer(Bullet.name.ToString(), angle, 0, objectWeapons.Cam.transform.TransformDirection(new Vector3(0, (Mathf.Sin((Angle + angle) * (Mathf.PI / 180))) * speedBullet, (Mathf.Cos((Angle + angle) * (Mathf.PI / 180))) * speedBullet)));
+                CmdFlaskServer(Bullet.name, angle, 0, objectWeapons.Cam.transform.TransformDirection(new Vector3(0, (Mathf.Sin((Angle + angle) * (Mathf.PI / 180))) * speedBullet, (Mathf.Cos((Angle + angle) * (Mathf.PI / 180))) * speedBullet)));
                 binarySpawnFlask = !binarySpawnFlask;
                 changeFlask();
 
