@@ -36,7 +36,7 @@ public class ActiveCameraPlayerMid : NetworkBehaviour
     {
         if (isLocalPlayer)
         {
-            transform.Rotate(new Vector3(0, 1f, 0) * Time.deltaTime * speed);
+            transform.Rotate(Vector3.up * Time.deltaTime * speed);
         }
     }
 }

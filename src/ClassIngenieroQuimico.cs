@@ -174,13 +174,13 @@ public class ClassIngenieroQuimico : NetworkBehaviour, BaseClass
             if (aux.y >= 0)
             {
                 // Dot product over magnitudes gives the cosine; Acos returns radians and dividing
-                // by PI/180 yields degrees, e.g. a camera pitched 20 degrees up gives angleFlex
+                // by Deg2Rad yields degrees, e.g. a camera pitched 20 degrees up gives angleFlex
                 // 20.
-                angleFlex = (Mathf.Acos(Mathf.Min(((vec1.x * vec2.x) + (vec1.y * vec2.y) + (vec1.z * vec2.z)) / (vec1.magnitude * vec2.magnitude), 1f))) / (Mathf.PI / 180);
+                angleFlex = (Mathf.Acos(Mathf.Min(((vec1.x * vec2.x) + (vec1.y * vec2.y) + (vec1.z * vec2.z)) / (vec1.magnitude * vec2.magnitude), 1f))) / Mathf.Deg2Rad;
             }
             else
             {
-                angleFlex = -((Mathf.Acos(Mathf.Min(((vec1.x * vec2.x) + (vec1.y * vec2.y) + (vec1.z * vec2.z)) / (vec1.magnitude * vec2.magnitude), 1f))) / (Mathf.PI / 180));
+                angleFlex = -((Mathf.Acos(Mathf.Min(((vec1.x * vec2.x) + (vec1.y * vec2.y) + (vec1.z * vec2.z)) / (vec1.magnitude * vec2.magnitude), 1f))) / Mathf.Deg2Rad);
             }
             // The launch vector in camera space has Y = sin and Z = cos of Angle + angleFlex,
             // times SpeedFlask; with 30 + 20 degrees and speed 15 that is about (0, 11.5, 9.6)

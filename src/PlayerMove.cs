@@ -15,8 +15,8 @@ public class PlayerMove : NetworkBehaviour
         Vector3 direction = Vector3.zero;
         if (Input.GetKey(Key(GlobalVariables.FOWARD))) direction += Vector3.forward;
         if (Input.GetKey(Key(GlobalVariables.BACKWARD))) direction -= Vector3.forward;
-        if (Input.GetKey(Key(GlobalVariables.RIGHT))) direction += new Vector3(1, 0, 0);
-        if (Input.GetKey(Key(GlobalVariables.LEFT))) direction -= new Vector3(1, 0, 0);
+        if (Input.GetKey(Key(GlobalVariables.RIGHT))) direction += Vector3.right;
+        if (Input.GetKey(Key(GlobalVariables.LEFT))) direction -= Vector3.right;
         transform.position += transform.TransformDirection(direction.normalized) * speed * Time.deltaTime;
     }
 

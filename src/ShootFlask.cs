@@ -56,17 +56,17 @@ using UnityEngine.SceneManagement;
             Vector3 forwardPlayer = (HolderPlayerL - HolderPlayer);
             if ((forwardPlayer).y >= 0)
             {
-                angle = (Mathf.Acos(Mathf.Min((((HolderPlayerL.x * HolderPlayer.x) + (HolderPlayerL.y * HolderPlayer.y) + (HolderPlayerL.z * HolderPlayer.z)) / (HolderPlayerL.magnitude * HolderPlayer.magnitude)), 1f))) / (Mathf.PI / 180);
+                angle = (Mathf.Acos(Mathf.Min((((HolderPlayerL.x * HolderPlayer.x) + (HolderPlayerL.y * HolderPlayer.y) + (HolderPlayerL.z * HolderPlayer.z)) / (HolderPlayerL.magnitude * HolderPlayer.magnitude)), 1f))) / Mathf.Deg2Rad;
             }
             else
             {
-                angle = (-Mathf.Acos(Mathf.Min((((HolderPlayerL.x * HolderPlayer.x) + (HolderPlayerL.y * HolderPlayer.y) + (HolderPlayerL.z * HolderPlayer.z)) / (HolderPlayerL.magnitude * HolderPlayer.magnitude)), 1f))) / (Mathf.PI / 180);
+                angle = (-Mathf.Acos(Mathf.Min((((HolderPlayerL.x * HolderPlayer.x) + (HolderPlayerL.y * HolderPlayer.y) + (HolderPlayerL.z * HolderPlayer.z)) / (HolderPlayerL.magnitude * HolderPlayer.magnitude)), 1f))) / Mathf.Deg2Rad;
             }
           
             if (binarySpawnFlask)
             {
                 anim.SetInteger("Matraz", 1);
-                CmdFlaskServer(Bullet.name, angle, 1, objectWeapons.Cam.transform.TransformDirection(new Vector3(0, (Mathf.Sin((Angle + angle) * (Mathf.PI / 180))) * speedBullet, (Mathf.Cos((Angle + angle) * (Mathf.PI / 180))) * speedBullet)));
+                CmdFlaskServer(Bullet.name, angle, 1, objectWeapons.Cam.transform.TransformDirection(new Vector3(0, (Mathf.Sin((Angle + angle) * Mathf.Deg2Rad)) * speedBullet, (Mathf.Cos((Angle + angle) * Mathf.Deg2Rad)) * speedBullet)));
                 binarySpawnFlask = !binarySpawnFlask;
                 changeFlask();
 
@@ -76,7 +76,7 @@ using UnityEngine.SceneManagement;
             else
             {
                 anim.SetInteger("Matraz", 0);
-                CmdFlaskServer(Bullet.name, angle, 0, objectWeapons.Cam.transform.TransformDirection(new Vector3(0, (Mathf.Sin((Angle + angle) * (Mathf.PI / 180))) * speedBullet, (Mathf.Cos((Angle + angle) * (Mathf.PI / 180))) * speedBullet)));
+                CmdFlaskServer(Bullet.name, angle, 0, objectWeapons.Cam.transform.TransformDirection(new Vector3(0, (Mathf.Sin((Angle + angle) * Mathf.Deg2Rad)) * speedBullet, (Mathf.Cos((Angle + angle) * Mathf.Deg2Rad)) * speedBullet)));
                 binarySpawnFlask = !binarySpawnFlask;
                 changeFlask();
 
@@ -140,7 +140,7 @@ using UnityEngine.SceneManagement;
             if (!isServer)
             {
                 GameObject bullet = Instantiate(Bullet, spwanFlask.transform.position, Quaternion.identity);
-                bullet.GetComponent<Rigidbody>().velocity = objectWeapons.Cam.transform.TransformDirection(new Vector3(0, (Mathf.Sin((Angle + _angleincremental) * (Mathf.PI / 180))) * speedBullet, (Mathf.Cos((Angle + _angleincremental) * (Mathf.PI / 180))) * speedBullet));
+                bullet.GetComponent<Rigidbody>().velocity = objectWeapons.Cam.transform.TransformDirection(new Vector3(0, (Mathf.Sin((Angle + _angleincremental) * Mathf.Deg2Rad)) * speedBullet, (Mathf.Cos((Angle + _angleincremental) * Mathf.Deg2Rad)) * speedBullet));
             }
         }
         

@@ -12,7 +12,7 @@ public class rotateturret : MonoBehaviour {
 	void Update () {
         // Spins around the local Y axis at Speed degrees per second, frame-rate independent
         // through deltaTime.
-        transform.Rotate(new Vector3(0,1,0) * Time.deltaTime * Speed);
+        transform.Rotate(Vector3.up * Time.deltaTime * Speed);
     
 	}
 }
