@@ -26,9 +26,9 @@ public class ActiveCameraPlayerMid : NetworkBehaviour
     }
 
     [Command]
-    public void CmdRefreshTeam(bool _isLocalPlayer)
+    public void CmdRefreshTeam(bool _team)
     {
-        IdentifierTeam = _isLocalPlayer;
+        IdentifierTeam = _team;
     }
 
     // Update is called once per frame

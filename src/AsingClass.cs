@@ -38,13 +38,13 @@ public class AsingClass : NetworkBehaviour
     {
         // BUsqueda de el objeto Lobby Player que es visible por el localPlayer.
         GameObject[] objectsInScene = GameObject.FindGameObjectsWithTag("PlayerLobby");
-        GameObject localPlayerMid = null;
+        GameObject localPlayerLobby = null;
 
         for (int i = 0; i < objectsInScene.Length; i++)
         {
             if (objectsInScene[i].GetComponent<NetworkIdentity>().isLocalPlayer)
             {
-                localPlayerMid = objectsInScene[i];
+                localPlayerLobby = objectsInScene[i];
             }
         }
         //Fin de la busqueda
@@ -54,7 +54,7 @@ public class AsingClass : NetworkBehaviour
             if (RegisterPlayers.serverTableContent[i].Islocalplayer)
             {
                 RegisterPlayers.serverTableContent[i].PrefabClass = _prefabClass;
-                localPlayerMid.GetComponent<PlayerSetUpLobby>().CmdUpdateDictionaryServerTable(i, _prefabClass);
+                localPlayerLobby.GetComponent<PlayerSetUpLobby>().CmdUpdateDictionaryServerTable(i, _prefabClass);
             }
         }
     }

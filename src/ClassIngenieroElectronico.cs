@@ -68,13 +68,13 @@ public class ClassIngenieroElectronico : NetworkBehaviour
     [Command]
     void CmdGrenadeServer(Vector3 _velocity)
     {
-        GameObject granade = Instantiate(Grenade, SpawnGrenade.position, Quaternion.identity);
-        granade.GetComponent<Grenade>().player = gameObject;
-        granade.GetComponent<Grenade>().EnemyLayer = gameObject.GetComponent<Identifier>().EnemyLayer();
-        granade.GetComponent<Grenade>().FriendlyLayer = gameObject.GetComponent<Identifier>().FriendlyLayer();
-        granade.GetComponent<Rigidbody>().velocity = _velocity;
+        GameObject grenade = Instantiate(Grenade, SpawnGrenade.position, Quaternion.identity);
+        grenade.GetComponent<Grenade>().player = gameObject;
+        grenade.GetComponent<Grenade>().EnemyLayer = gameObject.GetComponent<Identifier>().EnemyLayer();
+        grenade.GetComponent<Grenade>().FriendlyLayer = gameObject.GetComponent<Identifier>().FriendlyLayer();
+        grenade.GetComponent<Rigidbody>().velocity = _velocity;
 
-        NetworkServer.Spawn(granade);
+        NetworkServer.Spawn(grenade);
     }
 
     [Command]

@@ -234,16 +234,16 @@ public class ClassIngenieroQuimico : NetworkBehaviour, BaseClass
     [Command]
     void CmdFlaskServer(Vector3 _velocityIncremental, int _currentFlask)
     {
-        GameObject Fraco;
-        Fraco = Instantiate(Flask, SpawnFlask.transform.position, Quaternion.identity);
-        Fraco.GetComponent<Flask_Q>().player = gameObject;
-        Fraco.GetComponent<Flask_Q>().EnemyLayer = gameObject.GetComponent<Identifier>().EnemyLayer();
-        Fraco.GetComponent<Flask_Q>().FriendlyLayer = gameObject.GetComponent<Identifier>().FriendlyLayer();
+        GameObject Frasco;
+        Frasco = Instantiate(Flask, SpawnFlask.transform.position, Quaternion.identity);
+        Frasco.GetComponent<Flask_Q>().player = gameObject;
+        Frasco.GetComponent<Flask_Q>().EnemyLayer = gameObject.GetComponent<Identifier>().EnemyLayer();
+        Frasco.GetComponent<Flask_Q>().FriendlyLayer = gameObject.GetComponent<Identifier>().FriendlyLayer();
         // FlaskToPass is 1-based, so flask index 0 is sent as 1.
-        Fraco.GetComponent<Flask_Q>().FlaskToPass = (_currentFlask + 1);
-        Fraco.GetComponent<Rigidbody>().velocity = _velocityIncremental;
+        Frasco.GetComponent<Flask_Q>().FlaskToPass = (_currentFlask + 1);
+        Frasco.GetComponent<Rigidbody>().velocity = _velocityIncremental;
 
-        NetworkServer.Spawn(Fraco);
+        NetworkServer.Spawn(Frasco);
     }
 
     //El tiempo que durarán los frascos

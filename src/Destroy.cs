@@ -12,7 +12,7 @@ public class Destroy : NetworkBehaviour
     {
         if (isServer)
         {
-            StartCoroutine(DestroStart(DestroyAfterTime));
+            StartCoroutine(DestroyStart(DestroyAfterTime));
         }
         GetComponent<AudioSource>().PlayOneShot(Explosion);
     }    
@@ -22,7 +22,7 @@ public class Destroy : NetworkBehaviour
 
 	}
 
-    IEnumerator DestroStart(float _time)
+    IEnumerator DestroyStart(float _time)
     {
         yield return new WaitForSeconds(_time);
         Destroy(gameObject);

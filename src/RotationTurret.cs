@@ -179,18 +179,18 @@ public class RotationTurret : NetworkBehaviour {
             // null check below.
             GameObject[] AllObjectsEnemies = new GameObject[allObjectsTag.Length];
 
-            int a = 0;
+            int countEnemies = 0;
             for (int i = 0; i < allObjectsTag.Length; i++)
             {
                if(allObjectsTag[i].layer == 9 && allObjectsTag[i] != null)
                 {
-                    AllObjectsEnemies[a] = allObjectsTag[i];
-                    a++;
+                    AllObjectsEnemies[countEnemies] = allObjectsTag[i];
+                    countEnemies++;
                 }
             }
 
 
-            if (a > 0)
+            if (countEnemies > 0)
             {
                 for (int i = 0; i < AllObjectsEnemies.Length; i++)
                 {
@@ -210,18 +210,18 @@ public class RotationTurret : NetworkBehaviour {
             GameObject[] allObjectsTag = GameObject.FindGameObjectsWithTag("Player");
             GameObject[] AllObjectsEnemies = new GameObject[allObjectsTag.Length];
 
-            int a = 0;
+            int countEnemies = 0;
             for (int i = 0; i < allObjectsTag.Length; i++)
             {
                 if (allObjectsTag[i].layer == 8 && allObjectsTag[i] != null)
                 {
-                    AllObjectsEnemies[a] = allObjectsTag[i];
-                    a++;
+                    AllObjectsEnemies[countEnemies] = allObjectsTag[i];
+                    countEnemies++;
                 }
             }
 
 
-            if (a >0)
+            if (countEnemies >0)
             {
                 for (int i = 0; i < AllObjectsEnemies.Length; i++)
                 {

@@ -135,7 +135,7 @@ using UnityEngine.SceneManagement;
             NetworkServer.Spawn(bullet);
         }
         [ClientRpc]
-        void RpcGrenadeClient(float _angleincremental)
+        void RpcFlaskClient(float _angleincremental)
         {
             if (!isServer)
             {

@@ -45,18 +45,18 @@ public class Spawn : MonoBehaviour {
     /// the table it falls back to the first.
     /// </summary>
     public Transform GetStartPoint() {
-        int _inner = 8;
+        int _teamLayer = 8;
         foreach (DictionaryServerTable _value in RegisterPlayers.serverTableContent) {
             if (_value.Islocalplayer) {
                 if (_value.IdentifierTeam) {
-                    _inner = 8;
+                    _teamLayer = 8;
                 } else {
-                    _inner = 9;
+                    _teamLayer = 9;
                 }
             }
         }
 
-        if (_inner == 8) {
+        if (_teamLayer == 8) {
             return SpawnPointsVector[0];
         } else {
             return SpawnPointsVector[SpawnPointsVector.Length - 1];
@@ -177,17 +177,17 @@ public class Spawn : MonoBehaviour {
 	}
 
 	int ConvertMatrixToVector(int _row, int _column){
-		bool flag = false;
+		bool found = false;
 		int _countVector = 0;
 		for (int row = 0; row <MatrixDates.Length ; row++) {
 			for (int column = 0; column < MatrixDates.Length; column++) {
 				if (row == _row && column == _column) {
-					flag = true;
+					found = true;
 					break;
 				}
 				_countVector++;
 			}
-			if (flag) {
+			if (found) {
 				break;
 			}
 		}
@@ -220,39 +220,39 @@ public class Spawn : MonoBehaviour {
 		// Counts players on the opposite team's layer within RadiusDetection of the platform.
 		if (GetComponent<ActiveCameraPlayerMid> ().IdentifierTeam) {
 			GameObject[] player_list = GameObject.FindGameObjectsWithTag ("Player");
-			GameObject[] enemigos_red = new GameObject[player_list.Length];
+			GameObject[] enemigos = new GameObject[player_list.Length];
 
 			int _countEnemys = 0;
 
 			for (int i = 0; i < player_list.Length; i++) {
 				if (player_list [i].layer == 9 && player_list [i]!= null) {
 					// Enemies are packed to the front, and the null tail is skipped below.
-					enemigos_red [_countEnemys] = player_list [i];
+					enemigos [_countEnemys] = player_list [i];
 					_countEnemys++;
 				}
 			}
 
             
             Debug.Log(_objetDetection);
-            for (int i = 0; i < enemigos_red.Length; i++) {
-				if (enemigos_red [i]!= null && Vector3.Distance (enemigos_red [i].transform.position,_objetDetection.transform.position)<RadiusDetection) {
+            for (int i = 0; i < enemigos.Length; i++) {
+				if (enemigos [i]!= null && Vector3.Distance (enemigos [i].transform.position,_objetDetection.transform.position)<RadiusDetection) {
 					_count++;
 				}
 			}
 		} else if(GetComponent<ActiveCameraPlayerMid>().IdentifierTeam==false){
 			GameObject[] player_list = GameObject.FindGameObjectsWithTag ("Player");
-			GameObject[] enemigos_red = new GameObject[player_list.Length];
+			GameObject[] enemigos = new GameObject[player_list.Length];
 
 			int _countEnemys = 0;
 
 			for (int i = 0; i < player_list.Length; i++) {
 				if (player_list [i].layer == 8 && player_list [i]!= null) {
-					enemigos_red [_countEnemys] = player_list [i];
+					enemigos [_countEnemys] = player_list [i];
 					_countEnemys++;
 				}
 			}
-			for (int i = 0; i < enemigos_red.Length; i++) {
-				if (enemigos_red [i]!= null && Vector3.Distance (enemigos_red [i].transform.position, _objetDetection.position)<RadiusDetection) {
+			for (int i = 0; i < enemigos.Length; i++) {
+				if (enemigos [i]!= null && Vector3.Distance (enemigos [i].transform.position, _objetDetection.position)<RadiusDetection) {
 					_count++;
 				}
 			}
